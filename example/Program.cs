@@ -5,6 +5,7 @@ using System;
 using UnityEngine;
 
 LevelScene.Build(args.Length > 0 ? int.Parse(args[0]) : 1);
+Engine.Frame(1 / 60f);
 BuildingBehaviour building = GameObject.Find("Buildings").GetComponent<BuildingBehaviour>();
 string line;
 while ((line = Console.ReadLine()) != null)

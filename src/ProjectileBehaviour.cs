@@ -32,6 +32,8 @@ public class ProjectileBehaviour : MonoBehaviour
         // velocity of length 5.
         dir.Normalize();
         rb2d.velocity = dir * speed;
+        // Registered so LevelManager can hand the projectile out as a target.
+        LevelManager.Instance.enemies.Add(gameObject);
     }
 
     private void Update()

@@ -88,6 +88,8 @@ public class UFOBossBehaviour : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        // Registered so LevelManager can hand the boss out as a target.
+        LevelManager.Instance.enemies.Add(gameObject);
     }
 
     // Start is called before the first frame update

@@ -37,8 +37,10 @@ public abstract class SceneTest : IDisposable
         return GameObject.Find("Buildings").GetComponent<BuildingBehaviour>();
     }
 
-    protected static GameObject Spawn(string enemy, float x, float y)
-        => UnityEngine.Object.Instantiate(LevelScene.enemyPrefabs[enemy], new Vector3(x, y), Quaternion.identity);
+    protected static GameObject Spawn(string enemy, float x, float y) => Place(LevelScene.enemyPrefabs[enemy], x, y);
+
+    protected static GameObject Place(GameObject prefab, float x, float y)
+        => UnityEngine.Object.Instantiate(prefab, new Vector3(x, y), Quaternion.identity);
 
     public void Dispose() => Console.SetOut(console);
 }

@@ -18,7 +18,7 @@ public abstract class DefenderGenerator : MonoBehaviour
     {
         SkillData skill = cooldownIcon.skillData;
         if (LevelManager.Instance.currentState == GameState.INGAME && !isCoolingDown
-            && LevelManager.currentLevel >= skill.unlockLevel && Input.GetKeyDown(skill.buttonName))
+            && LevelManager.currentLevel >= skill.unlockLevel && Input.GetKeyDown(skill.buttonName.ToLower()))
         {
             Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = 0;

@@ -73,7 +73,7 @@ public class AudioManager : MonoBehaviour
         CheckAudioSources();
 
         //map to a single instance
-        if (instance != null)
+        if (instance != this)
         {
             Destroy(gameObject);
         }

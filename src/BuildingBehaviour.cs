@@ -75,7 +75,7 @@ public class BuildingBehaviour : MonoBehaviour
             string achievementName = "Game Over";
             Dictionary<string, object> eventData = new Dictionary<string, object>()
             {
-                { "Enemies Defeated", MainMenuManager.enemyCount ++},
+                { "Enemies Defeated", MainMenuManager.enemyCount },
                 { "Shields Created" , ShieldGenerator.shieldCreated},
                 { "Barriers Created", BarrierGenerator.barriersCreated },
                 { "Turrets Created", TurretGenerator.turretsCreated }

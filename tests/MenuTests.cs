@@ -71,7 +71,7 @@ public class MenuTests : SceneTest
     public void AudioSourcesAreKeptAcrossScenesAndTheLevelTakesOverTheMusic()
     {
         Engine.Clear("Menu");
-        AudioScene(menuBgm);
+        AudioManager menuAudio = AudioScene(menuBgm);
         Engine.Frame(1 / 60f);
         AudioSource bgm = AudioManager.bgm, sfx = AudioManager.sfx;
         LevelManager.currentLevel = 5;
@@ -82,6 +82,7 @@ public class MenuTests : SceneTest
 
         Assert.Same(bgm, AudioManager.bgm);
         Assert.Same(sfx, AudioManager.sfx);
+        Assert.True(menuAudio != null && AudioManager.instance == menuAudio);
         Assert.Equal("BossBGM", bgm.clip.name);
         Assert.EndsWith("sound: LevelBGM\nsound: BossBGM\n", Output.Replace("\r", ""));
         Assert.Equal(2, Object.FindObjectsOfType<AudioSource>().Length);

@@ -78,7 +78,7 @@ public class AudioManager : MonoBehaviour
             Destroy(gameObject);
         }
 
-        if (LevelManager.currentLevel == 5)
+        if (LevelManager.currentLevel == LevelManager.bossLevel)
         {
             if (SceneManager.GetActiveScene().name == "Level")
             {

@@ -119,7 +119,7 @@ public class BuildingBehaviour : MonoBehaviour
     {
         // Stars from 0 to 3, rounded up, so any health above zero earns at least one. 4 of 10
         // gives 1.2, which becomes 2.
-        float percentage = (float)currentHealth / (float)maxHealth * 3;
+        float percentage = (float)currentHealth / (float)maxHealth * LevelManager.maxStars;
         return Mathf.CeilToInt(percentage);
     }
 }

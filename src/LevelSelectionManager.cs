@@ -31,13 +31,13 @@ public class LevelSelectionManager : MonoBehaviour
     void EnableLevelButtons()
     {
         //If player has played for a while they should have a playerpref setup
-        if (PlayerPrefs.HasKey("Level"))
+        if (PlayerPrefs.HasKey(LevelManager.saveLevelKey))
         {
-            int leveltoUnlock = PlayerPrefs.GetInt("Level");
+            int leveltoUnlock = PlayerPrefs.GetInt(LevelManager.saveLevelKey);
             // Capped at six, so the list needs at least six buttons when the saved level is six or
             // more, or indexing throws.
-            if (leveltoUnlock > 6)
-                leveltoUnlock = 6;
+            if (leveltoUnlock > LevelManager.endlessLevel)
+                leveltoUnlock = LevelManager.endlessLevel;
 
 
             // A saved value of 3 unlocks list entries 0, 1 and 2; zero or negative unlocks none.

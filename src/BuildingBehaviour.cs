@@ -72,7 +72,6 @@ public class BuildingBehaviour : MonoBehaviour
             LevelManager.Instance.currentState = GameState.GAMEOVER;
 
             // Game over analytics event
-            string achievementName = "Game Over";
             Dictionary<string, object> eventData = new Dictionary<string, object>()
             {
                 { "Enemies Defeated", MainMenuManager.enemyCount },
@@ -82,7 +81,7 @@ public class BuildingBehaviour : MonoBehaviour
             };
 
             // Sends the "Game Over" custom event with the counters before the game-over UI starts.
-            UnityEngine.Analytics.Analytics.CustomEvent(achievementName, eventData);
+            UnityEngine.Analytics.Analytics.CustomEvent("Game Over", eventData);
             UIManager.instance.GameOverSequence();
         }
     }
@@ -119,7 +118,7 @@ public class BuildingBehaviour : MonoBehaviour
     {
         // Stars from 0 to 3, rounded up, so any health above zero earns at least one. 4 of 10
         // gives 1.2, which becomes 2.
-        float percentage = (float)currentHealth / (float)maxHealth * LevelManager.maxStars;
+        float percentage = (float)currentHealth / maxHealth * LevelManager.maxStars;
         return Mathf.CeilToInt(percentage);
     }
 }

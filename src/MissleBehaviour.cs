@@ -56,8 +56,7 @@ public class MissleBehaviour : ProjectileBehaviour
             Vector2 collOffSet = GetComponent<BoxCollider2D>().offset;
             collOffSet.y += 1;
             GetComponent<BoxCollider2D>().offset = collOffSet;
-            Vector3 particleSystemTransform = transform.position;
-            GetComponentInChildren<ParticleSystem>().transform.position = particleSystemTransform - direction; // particle system updated
+            GetComponentInChildren<ParticleSystem>().transform.position = transform.position - direction; // particle system updated
 
             Instantiate(explosion, transform.position, Quaternion.identity);
             AudioManager.instance.PlaySFX(AudioManager.SFXType.ShieldImpact, 1);

@@ -94,8 +94,7 @@ public class ProjectileBehaviour : MonoBehaviour
 
     private void CheckPosition()
     {
-        Vector3 viewPortPosition = transform.position;
-        viewPortPosition = Camera.main.WorldToViewportPoint(viewPortPosition);
+        Vector3 viewPortPosition = Camera.main.WorldToViewportPoint(transform.position);
 
         // boundaryCheck is in viewport units, so 0.5 lets the projectile travel half a screen past
         // any edge before it is removed.

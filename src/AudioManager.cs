@@ -90,18 +90,18 @@ public class AudioManager : MonoBehaviour
     }
 
     //Call this function to play the damn sound effects lol
-    public void PlaySFX(SFXType playSFXType, int type = 1)
+    public void PlaySFX(SFXType playSFXType, int variant = 1)
     {
         if(sfx != null)
         {
-            // type is a 1-based index among entries of the same sfxType, in list order. Type 2
+            // variant is a 1-based index among entries of the same sfxType, in list order. Variant 2
             // plays the second match. With no match or no sfx source, nothing plays.
             int counter = 1;
             foreach(AudioSFX audioSFX in sfxClips)
             {
                 if(playSFXType == audioSFX.sfxType)
                 {
-                    if (counter == type)
+                    if (counter == variant)
                     {
                         sfx.PlayOneShot(audioSFX.sfxClip);
                         return;
@@ -114,11 +114,11 @@ public class AudioManager : MonoBehaviour
 
     AudioSource FindAudioSource(string tag)
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag(tag);
+        GameObject taggedObject = GameObject.FindGameObjectWithTag(tag);
 
-        if(gameObject != null)
+        if(taggedObject != null)
         {
-            AudioSource source = gameObject.GetComponent<AudioSource>();
+            AudioSource source = taggedObject.GetComponent<AudioSource>();
             if(source != null)
             {
                 // Kept across scene loads so the static reference stays valid.

@@ -125,9 +125,9 @@ public class UFOBossBehaviour : MonoBehaviour
         // only once.
         if (health < originalHealth/2 && !bossTextSpawned)
         {
-            GameObject boss = Instantiate<GameObject>(bossText);
-            boss.transform.SetParent(UIManager.instance.UICanvas.transform, false);
-            Destroy(boss, bossTextTime);
+            GameObject text = Instantiate<GameObject>(bossText);
+            text.transform.SetParent(UIManager.instance.UICanvas.transform, false);
+            Destroy(text, bossTextTime);
             bossTextSpawned = true;
         }
     }

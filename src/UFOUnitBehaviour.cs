@@ -25,10 +25,10 @@ public class UFOUnitBehaviour : MonoBehaviour
         // Viewport x is mapped to -1..1 so Acos gives a phase whose cosine starts near the spawn
         // column. A spawn at screen centre starts a quarter period in. Off-screen spawns start at
         // phase 0.
-        float y = (Camera.main.WorldToViewportPoint(transform.position).x - 0.5f) * 2;
-        if (Mathf.Abs(y) <= 1)
+        float viewportX = (Camera.main.WorldToViewportPoint(transform.position).x - 0.5f) * 2;
+        if (Mathf.Abs(viewportX) <= 1)
         {
-            timer = Mathf.Acos(y) / (2 * Mathf.PI) * period;
+            timer = Mathf.Acos(viewportX) / (2 * Mathf.PI) * period;
         }
         else
         {
